@@ -1,0 +1,18 @@
+/*
+ * Plays a button sound through SFXInstancer on each press event and each release event.
+ */
+using UnityEngine;
+
+public class ButtonSounds : MonoBehaviour {
+
+	public void OnDown()
+    {
+        SFXInstancer.instance.PlayButtonUp();
+    }
+
+    public void OnUp()
+    {
+        SFXInstancer.instance.PlayButtonDown();
+    }
+
+}
