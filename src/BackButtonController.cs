@@ -13,7 +13,7 @@ public class BackButtonController : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            if (mbm.aMenu == AdvancedMenus.Main)
+            if (mbm.aMenu == MenuButtonManager.ActiveMenu.main)
             {
                 Application.Quit();
             }

@@ -39,6 +39,7 @@ public class CustomLevelSelect : MonoBehaviour
     {
         electorateSizeVal = (int)electorateSize.GetVal()[0];
         electorateCountVal = (int)electorateCount.GetVal()[0];
+        totalModeVal = totalMode.GetVal()[0] > 0;
         // The sparseness entry must hold at least three values: the chance of a double, of a
         // triple and of an empty square.
         doubles = sparseness.GetVal()[0];
@@ -79,6 +80,7 @@ public class CustomLevelSelect : MonoBehaviour
 
         theGrid.maxHeight = Mathf.CeilToInt(Mathf.Sqrt(gridsquares));
         theGrid.maxWidth = theGrid.maxHeight;
+        theGrid.StartCoroutine("Setup");
 
         // Unsubscribing keeps later scene loads from having these values written onto their grid.
         SceneManager.sceneLoaded -= SceneManager_sceneLoaded; 

@@ -160,7 +160,7 @@ public class EndGameCoinCounter : MonoBehaviour
                         {
                             Invoke("AdOverDoFade", 0.1f);
 
-                        });
+                        }, CampaignManagerManagerManager.ManagerType.myTeam, true);
                     }
                     else
                     {
@@ -196,7 +196,7 @@ public class EndGameCoinCounter : MonoBehaviour
             PopupBox.instance.PopUp("CouldNotDoubleCoins", b =>
             {
                 tappedDOubleButt = false;
-            });
+            }, CampaignManagerManagerManager.ManagerType.myTeam, true);
         }
     }
 

@@ -90,6 +90,10 @@ public class LevelLoader : MonoBehaviour {
     private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
     {
         BiomeController.instance.SetBiome(levelData[selectedLevel].biome);
+        if (waitingOnAd)
+        {
+            CallForAd();
+        }
         RandomGrid grid = FindObjectOfType<RandomGrid>();
             grid.electorateSize = levelData[selectedLevel].electorateSize;
             grid.electorateCount = levelData[selectedLevel].electorateCount;

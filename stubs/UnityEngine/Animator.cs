@@ -1,0 +1,68 @@
+// Stand-in for UnityEngine.Animator: keeps its parameters and plays nothing; events (stand-in extra) stand in for what the clips did.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        // When parameter is set to value, method is sent to the animator's object after delay seconds.
+        [Serializable]
+        class Event
+        {
+            public string parameter;
+            public object value;
+            public string method;
+            public float delay;
+            public object argument;
+        }
+
+        [SerializeField] List<Event> m_Events = new List<Event>();
+        readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();   // runtime only
+
+        // Stand-in extra: each time SetBool/SetInteger/SetFloat/SetTrigger sets parameter to value
+        // (a trigger counts as true), even to the value it had, method is sent (SendMessage, with
+        // argument if not null) to this animator's gameObject after delay seconds.
+        public void AddEvent(string parameter, object value, string method, float delay = 0f, object argument = null)
+        {
+            m_Events.Add(new Event { parameter = parameter, value = value, method = method, delay = delay, argument = argument });
+        }
+
+        public void SetBool(string name, bool value) { Set(name, value); }
+        public void SetInteger(string name, int value) { Set(name, value); }
+        public void SetFloat(string name, float value) { Set(name, value); }
+        public void SetTrigger(string name) { Set(name, true); }
+
+        public bool GetBool(string name) { return m_Parameters.TryGetValue(name, out object v) && v is bool b && b; }
+        public int GetInteger(string name) { return m_Parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
+        public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
+
+        // No clips to play.
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+        }
+
+        void Set(string name, object value)
+        {
+            m_Parameters[name] = value;
+            foreach (Event e in m_Events.ToArray())
+            {
+                if (e.parameter != name || !SameValue(e.value, value)) continue;
+                string method = e.method;
+                object argument = e.argument;
+                Engine.After(e.delay, this, () => gameObject.SendMessage(method, argument));
+            }
+        }
+
+        // Numbers compare by value whatever their type (an event for 1 fires on SetFloat 1f).
+        static bool SameValue(object a, object b)
+        {
+            if (a is bool || b is bool) return Equals(a, b);
+            if (a is IConvertible && b is IConvertible && !(a is string) && !(b is string))
+            {
+                return Convert.ToDouble(a) == Convert.ToDouble(b);
+            }
+            return Equals(a, b);
+        }
+    }
+}
