@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using UnityEngine;
 
 public static class GameData
 {

@@ -11,6 +11,7 @@ public static class GridScene
     public static void Build()
     {
         Prefabs.Ensure();
+        LevelSelectScene.MakePersistentManagers();
         Camera cam = SceneKit.MakeCamera(5f);
         cam.transform.position = new Vector3(0f, 0f, -5f);
 
@@ -342,8 +343,14 @@ public static class GridScene
         Button sfx = SceneKit.MakeButton("MuteSfx", t, box.MuteSFX);
         box.sfxMutedCheckbox = SceneKit.MakeImage("SfxBox", sfx.transform, Assets.unticked);
         box.sfxText = SceneKit.MakeText("SfxLabel", sfx.transform, "Mute sounds");
-        Button cb = SceneKit.MakeButton("ColourBlind", t, () => ColourBlindManager.instance.SwitchMode(!ColourBlindManager.instance.modeIsActive));
+        // a toggle: it flips the mode and ticks its own box
+        Button cb = SceneKit.MakeButton("ColourBlind", t, null);
         box.colBLindCheckbox = SceneKit.MakeImage("ColourBlindBox", cb.transform, Assets.unticked);
+        cb.onClick.AddListener(() =>
+        {
+            ColourBlindManager.instance.SwitchMode(!ColourBlindManager.instance.modeIsActive);
+            box.colBLindCheckbox.sprite = ColourBlindManager.instance.modeIsActive ? box.tickedBox : box.untickedBox;
+        });
         box.cBlindText = SceneKit.MakeText("ColourBlindLabel", cb.transform, "Colour-blind mode");
         SceneKit.MakeButton("SwitchTeam", t, box.ColourBlindMode);
         SceneKit.MakeButton("MenuMain", t, box.BackToMain);

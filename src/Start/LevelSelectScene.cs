@@ -33,39 +33,7 @@ public static class LevelSelectScene
     public static void Build()
     {
         Prefabs.Ensure();
-
-        // persistent managers
-        GameObject managers = new GameObject("Managers");
-        LevelLoader loader = managers.AddComponent<LevelLoader>();
-        loader.levelData = GameData.Levels();
-        loader.silverMult = 1.5f;
-        loader.goldMult = 2f;
-        loader.interstitialsAreOn = true;
-        AdManager ads = managers.AddComponent<AdManager>();
-        ads.maxWaitTime = 3f;
-        ads.maxAdGap = 3;
-        managers.AddComponent<AnalyticsManager>();
-
-        GameObject music = new GameObject("Music");
-        MusicManager mm = music.AddComponent<MusicManager>();
-        mm.menuMusic = new AudioMixerSnapshot { name = "menu" };
-        mm.gameplayMusic = new AudioMixerSnapshot { name = "gameplay" };
-        mm.mutedMusic = new AudioMixerSnapshot { name = "muted" };
-        mm.postWinMusic = new AudioMixerSnapshot { name = "postWin" };
-        mm.menuMusicSource = music.AddComponent<AudioSource>();
-        mm.menuMusicSource.clip = Assets.menuMusic;
-        mm.gamePlayMusicSource = music.AddComponent<AudioSource>();
-        mm.gamePlayMusicSource.clip = Assets.gameMusic;
-        mm.transitionTime = 0.5f;
-
-        SFXInstancer sfx = new GameObject("SFX").AddComponent<SFXInstancer>();
-        sfx.sfxPrefab = Prefabs.sfx;
-        sfx.buttonDownSound = Assets.buttonDown;
-        sfx.buttonUpSound = Assets.buttonUp;
-        sfx.unlockSFX = Assets.unlock;
-
-        new GameObject("Dialogue").AddComponent<DialougeStorage>().allDialouge = GameData.Dialogue();
-        new GameObject("TeamManager").AddComponent<TeamManager>();
+        MakePersistentManagers();
 
         SceneKit.MakeCamera(5f);
 
@@ -172,6 +140,43 @@ public static class LevelSelectScene
 
         card.playButt = SceneKit.MakeButton("Play", t, () => LevelLoader.instance.SelectLevel());
         return card;
+    }
+
+    // The persistent managers; every scene that can start the game holds them, and their Awake
+    // keeps the first copy.
+    public static void MakePersistentManagers()
+    {
+        GameObject managers = new GameObject("Managers");
+        LevelLoader loader = managers.AddComponent<LevelLoader>();
+        loader.levelData = GameData.Levels();
+        loader.silverMult = 1.5f;
+        loader.goldMult = 2f;
+        loader.interstitialsAreOn = true;
+        AdManager ads = managers.AddComponent<AdManager>();
+        ads.maxWaitTime = 3f;
+        ads.maxAdGap = 3;
+        managers.AddComponent<AnalyticsManager>();
+
+        GameObject music = new GameObject("Music");
+        MusicManager mm = music.AddComponent<MusicManager>();
+        mm.menuMusic = new AudioMixerSnapshot { name = "menu" };
+        mm.gameplayMusic = new AudioMixerSnapshot { name = "gameplay" };
+        mm.mutedMusic = new AudioMixerSnapshot { name = "muted" };
+        mm.postWinMusic = new AudioMixerSnapshot { name = "postWin" };
+        mm.menuMusicSource = music.AddComponent<AudioSource>();
+        mm.menuMusicSource.clip = Assets.menuMusic;
+        mm.gamePlayMusicSource = music.AddComponent<AudioSource>();
+        mm.gamePlayMusicSource.clip = Assets.gameMusic;
+        mm.transitionTime = 0.5f;
+
+        SFXInstancer sfx = new GameObject("SFX").AddComponent<SFXInstancer>();
+        sfx.sfxPrefab = Prefabs.sfx;
+        sfx.buttonDownSound = Assets.buttonDown;
+        sfx.buttonUpSound = Assets.buttonUp;
+        sfx.unlockSFX = Assets.unlock;
+
+        new GameObject("Dialogue").AddComponent<DialougeStorage>().allDialouge = GameData.Dialogue();
+        new GameObject("TeamManager").AddComponent<TeamManager>();
     }
 
     static void MakeHead(Transform parent)
