@@ -236,7 +236,7 @@ public class GameController : MonoBehaviour {
 			topMoneyBar.SetActive(true);
 
 			// at the final level, swap the bottom bar for the final one
-			if (PlayerPrefs.GetInt("PlayerLevel", 0) >= LevelLoader.instance.levelData.Length - 1) {
+			if (RandomGrid.instance.levelIndex >= LevelLoader.instance.levelData.Length - 1) {
 				for (int i = 0; i < killIfFinalLevelBottomBar.Length; i++) {
 					killIfFinalLevelBottomBar[i].SetActive(false);
 				}
