@@ -30,12 +30,7 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { Set(name, value); }
         public void SetInteger(string name, int value) { Set(name, value); }
-        public void SetFloat(string name, float value) { Set(name, value); }
         public void SetTrigger(string name) { Set(name, true); }
-
-        public bool GetBool(string name) { return m_Parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public int GetInteger(string name) { return m_Parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
 
         // No clips to play.
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)

@@ -45,11 +45,6 @@ namespace UnityEngine
             y = (y % m_Height + m_Height) % m_Height;
             return m_Pixels[y * m_Width + x];
         }
-
-        // Uploads to the graphics card in Unity; nothing to do here.
-        public void Apply()
-        {
-        }
     }
 
     public class Material : Object

@@ -17,11 +17,6 @@ namespace UnityEngine.Events
             m_Listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_Listeners.Remove(call);
-        }
-
         // Calls the listeners in the order added (those present when it starts).
         public void Invoke()
         {

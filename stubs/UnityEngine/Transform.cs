@@ -12,7 +12,6 @@ namespace UnityEngine
         internal readonly List<Transform> m_Children = new List<Transform>();
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
         public Vector3 position
@@ -104,13 +103,6 @@ namespace UnityEngine
                 while (t.m_Parent != null) t = t.m_Parent;
                 return t;
             }
-        }
-
-        public int childCount { get { return m_Children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return m_Children[index];
         }
 
         public void DetachChildren()
