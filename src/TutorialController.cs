@@ -28,6 +28,11 @@ public class TutorialController : MonoBehaviour
 
     public void PressCallElec()
     {
+        // the open team pick covers the button
+        if (teamSelect.gameObject.activeSelf)
+        {
+            return;
+        }
         teamSelect.Open();
         StartCoroutine(WaitForTeamPick());
     }

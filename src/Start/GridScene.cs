@@ -252,6 +252,10 @@ public static class GridScene
         coins.multText = SceneKit.MakeText("MedalMultiplier", funds.transform);
         coins.doubleCoinButt = SceneKit.MakeButton("DoubleFunds", funds.transform, coins.DoubleCoins).gameObject;
         coins.cashAnim = funds.AddComponent<Animator>();
+        // the button comes up with the count of the funds
+        funds.AddComponent<AnimatorEffects>().parts = new GameObject[] { coins.doubleCoinButt };
+        coins.cashAnim.AddEvent("CountUp", true, "ShowPart", 0f, "DoubleFunds");
+        coins.doubleCoinButt.SetActive(false);
         coins.coinsPerUpdate = 1;
         coins.updateTime = 0.05f;
         coins.minUpdateTime = 0.02f;
@@ -343,13 +347,14 @@ public static class GridScene
         Button sfx = SceneKit.MakeButton("MuteSfx", t, box.MuteSFX);
         box.sfxMutedCheckbox = SceneKit.MakeImage("SfxBox", sfx.transform, Assets.unticked);
         box.sfxText = SceneKit.MakeText("SfxLabel", sfx.transform, "Mute sounds");
-        // a toggle: it flips the mode and ticks its own box
+        // a toggle: it flips the mode and ticks its own box and label
         Button cb = SceneKit.MakeButton("ColourBlind", t, null);
         box.colBLindCheckbox = SceneKit.MakeImage("ColourBlindBox", cb.transform, Assets.unticked);
         cb.onClick.AddListener(() =>
         {
             ColourBlindManager.instance.SwitchMode(!ColourBlindManager.instance.modeIsActive);
             box.colBLindCheckbox.sprite = ColourBlindManager.instance.modeIsActive ? box.tickedBox : box.untickedBox;
+            box.cBlindText.color = ColourBlindManager.instance.modeIsActive ? box.tickedTextCol : box.untickedTextCol;
         });
         box.cBlindText = SceneKit.MakeText("ColourBlindLabel", cb.transform, "Colour-blind mode");
         SceneKit.MakeButton("SwitchTeam", t, box.ColourBlindMode);

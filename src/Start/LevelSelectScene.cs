@@ -214,8 +214,9 @@ public static class LevelSelectScene
         SceneKit.MakeText("OptionsTitle", parent, "Custom level");
         cls.electorateSize = Selector("Size", parent, 0, new[] { "District size 3", "District size 4", "District size 5", "District size 7" },
             new[] { new[] { 3f }, new[] { 4f }, new[] { 5f }, new[] { 7f } });
-        cls.electorateCount = Selector("Count", parent, 1, new[] { "2 districts", "3 districts", "4 districts", "5 districts", "6 districts" },
-            new[] { new[] { 2f }, new[] { 3f }, new[] { 4f }, new[] { 5f }, new[] { 6f } });
+        // odd counts only: RandomGrid.Setup leans ceil(count/2) districts red, an even count a tie at best
+        cls.electorateCount = Selector("Count", parent, 0, new[] { "3 districts", "5 districts" },
+            new[] { new[] { 3f }, new[] { 5f } });
         cls.totalMode = Selector("Total", parent, 0, new[] { "Win most districts", "Win every district" },
             new[] { new[] { 0f }, new[] { 1f } });
         // no triples here: a district of size 3 or 4 holding one cannot be given an exact majority

@@ -20,9 +20,10 @@ namespace UnityEngine
         [SerializeField] List<Event> m_Events = new List<Event>();
         readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();   // runtime only
 
-        // Stand-in extra: each time SetBool/SetInteger/SetFloat/SetTrigger sets parameter to value
-        // (a trigger counts as true), even to the value it had, method is sent (SendMessage, with
-        // argument if not null) to this animator's gameObject after delay seconds.
+        // Stand-in extra: each time SetBool/SetInteger/SetTrigger sets parameter to value (a
+        // trigger counts as true), even to the value it had, method is sent (SendMessage, with
+        // argument if not null) to this animator's gameObject after delay seconds, unless the
+        // parameter has changed by then (the animation no longer plays).
         public void AddEvent(string parameter, object value, string method, float delay = 0f, object argument = null)
         {
             m_Events.Add(new Event { parameter = parameter, value = value, method = method, delay = delay, argument = argument });
@@ -42,22 +43,14 @@ namespace UnityEngine
             m_Parameters[name] = value;
             foreach (Event e in m_Events.ToArray())
             {
-                if (e.parameter != name || !SameValue(e.value, value)) continue;
+                if (e.parameter != name || !Equals(e.value, value)) continue;
                 string method = e.method;
                 object argument = e.argument;
-                Engine.After(e.delay, this, () => gameObject.SendMessage(method, argument));
+                Engine.After(e.delay, this, () =>
+                {
+                    if (Equals(m_Parameters[name], value)) gameObject.SendMessage(method, argument);
+                });
             }
-        }
-
-        // Numbers compare by value whatever their type (an event for 1 fires on SetFloat 1f).
-        static bool SameValue(object a, object b)
-        {
-            if (a is bool || b is bool) return Equals(a, b);
-            if (a is IConvertible && b is IConvertible && !(a is string) && !(b is string))
-            {
-                return Convert.ToDouble(a) == Convert.ToDouble(b);
-            }
-            return Equals(a, b);
         }
     }
 }

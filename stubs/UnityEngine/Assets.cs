@@ -10,8 +10,6 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get { return 0; } }
-        public virtual int height { get { return 0; } }
     }
 
     // A picture of width x height pixels, all black at first.
@@ -29,8 +27,8 @@ namespace UnityEngine
             for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = Color.black;
         }
 
-        public override int width { get { return m_Width; } }
-        public override int height { get { return m_Height; } }
+        public int width { get { return m_Width; } }
+        public int height { get { return m_Height; } }
 
         public void SetPixel(int x, int y, Color color)
         {

@@ -31,13 +31,13 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return m_Playing && m_Clip != null && Engine.time < m_PlayStart + m_Clip.length; }
+            get { return m_Playing && m_Clip != null && Time.time < m_PlayStart + m_Clip.length; }
         }
 
         public void Play()
         {
             m_Playing = true;
-            m_PlayStart = Engine.time;
+            m_PlayStart = Time.time;
         }
 
         public void Stop()

@@ -25,7 +25,6 @@ namespace UnityEngine
         internal bool m_Done;
         internal int m_YieldFrame;        // frame of the last yield: resumes in a later frame
         internal float m_ResumeAt;        // WaitForSeconds: time to resume at
-        internal Coroutine m_WaitFor;     // yield return <Coroutine or IEnumerator>: resumes when it is done
     }
 
     internal static class Coroutines
@@ -65,17 +64,11 @@ namespace UnityEngine
             if (!more)
             {
                 co.m_Done = true;
-                foreach (Coroutine waiting in Engine.s_Coroutines.ToArray())
-                {
-                    if (waiting.m_WaitFor == co && !waiting.m_Done && !waiting.m_Owner.m_Destroyed) Step(waiting);
-                }
                 return;
             }
             object current = co.m_Routine.Current;
             co.m_YieldFrame = Engine.s_Frame;
             co.m_ResumeAt = current is WaitForSeconds w ? Time.time + w.m_Seconds : 0f;
-            co.m_WaitFor = current as Coroutine;
-            if (current is IEnumerator nested) co.m_WaitFor = co.m_Owner.StartCoroutine(nested);
         }
 
         // The frame's coroutine phase (after Update).
@@ -90,7 +83,6 @@ namespace UnityEngine
                     continue;
                 }
                 if (co.m_YieldFrame >= Engine.s_Frame || Time.time + Engine.Epsilon < co.m_ResumeAt) continue;
-                if (co.m_WaitFor != null && !co.m_WaitFor.m_Done) continue;
                 Step(co);
             }
             Engine.s_Coroutines.RemoveAll(co => co.m_Done);

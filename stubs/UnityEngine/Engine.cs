@@ -18,9 +18,6 @@ namespace UnityEngine
         // Every line the game prints goes here.
         public static TextWriter Output = Console.Out;
 
-        // Same as Time.time.
-        public static float time { get { return Time.time; } }
-
         internal const float Epsilon = 1e-4f;
         internal static int s_Frame;
         internal static bool s_Deferring;    // a scene builder is running: Awake/OnEnable wait until it returns

@@ -13,16 +13,15 @@ namespace UnityEngine
             return Coroutines.Start(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
+        public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo m = LifeCycle.FindMethod(GetType(), methodName, true);
+            MethodInfo m = LifeCycle.FindMethod(GetType(), methodName, false);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            object[] args = m.GetParameters().Length == 1 ? new object[] { value } : null;
-            return StartCoroutine((IEnumerator)m.Invoke(this, args));
+            return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
         public void StopAllCoroutines()

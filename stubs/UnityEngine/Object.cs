@@ -99,14 +99,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> found = new List<T>();
-            if (typeof(GameObject).IsAssignableFrom(typeof(T)))
-            {
-                foreach (GameObject go in Engine.s_Objects)
-                {
-                    if (!go.m_Destroyed && go.activeInHierarchy) found.Add(go as T);
-                }
-                return found.ToArray();
-            }
             foreach (Component c in Engine.s_Components)
             {
                 if (c is T t && !c.m_Destroyed && c.gameObject.activeInHierarchy) found.Add(t);

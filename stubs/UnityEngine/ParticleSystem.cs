@@ -9,22 +9,20 @@ namespace UnityEngine
         [SerializeField] MinMaxCurve m_StartLifetime = new MinMaxCurve(5f);
         [SerializeField] MinMaxCurve m_StartSpeed = new MinMaxCurve(5f);
         [SerializeField] bool m_PlayOnAwake = true;
-        float m_PlayStart = Engine.time;   // runtime only: a copy comes to life when it is made
+        float m_PlayStart = Time.time;   // runtime only: a copy comes to life when it is made
         bool m_Played;
 
         public MainModule main { get { return new MainModule(this); } }
 
-        public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
-
         public bool isPlaying
         {
-            get { return (m_Played || m_PlayOnAwake) && Engine.time < m_PlayStart + m_Duration; }
+            get { return (m_Played || m_PlayOnAwake) && Time.time < m_PlayStart + m_Duration; }
         }
 
         public void Play()
         {
             m_Played = true;
-            m_PlayStart = Engine.time;
+            m_PlayStart = Time.time;
         }
 
         // A view on the system's main settings: setting a property on a copy changes the system, as in Unity.

@@ -101,14 +101,7 @@ namespace UnityEngine
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            GameObject source = original is Component c ? c.gameObject : original as GameObject;
-            if (source == null)
-            {
-                Object asset = (Object)New(original.GetType());
-                CopyFields(original, asset, map, 0);
-                asset.name = original.name + "(Clone)";
-                return asset;
-            }
+            GameObject source = original is Component c ? c.gameObject : (GameObject)original;
             GameObject copy = CloneTree(source, null, map);
             foreach (KeyValuePair<Object, Object> pair in map)
             {

@@ -18,7 +18,8 @@ namespace UnityEngine.Advertisements
         public Action<ShowResult> resultCallback { get; set; }
     }
 
-    // Supported; ready once initialized. Show prints "Ad shown" and reports at once.
+    // Supported; ready once initialized. Show prints "Ad shown"; the ad plays for a second of game
+    // time (the game goes on meanwhile), then reports its result.
     public static class Advertisement
     {
         static bool s_Initialized;
@@ -55,7 +56,7 @@ namespace UnityEngine.Advertisements
                 Engine.Output.WriteLine("Ad shown");
                 result = nextResult;
             }
-            if (options != null && options.resultCallback != null) options.resultCallback(result);
+            if (options != null && options.resultCallback != null) Engine.After(1f, null, () => options.resultCallback(result));
         }
     }
 }

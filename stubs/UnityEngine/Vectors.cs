@@ -25,12 +25,7 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
         // Unity: equal when the difference is shorter than 1e-5.
         public static bool operator ==(Vector2 a, Vector2 b)
@@ -101,9 +96,6 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
-        public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         // Unity: equal when the difference is shorter than 1e-5.
@@ -157,38 +149,6 @@ namespace UnityEngine
             Quaternion qy = new Quaternion(0f, (float)Math.Sin(y * half), 0f, (float)Math.Cos(y * half));
             Quaternion qz = new Quaternion(0f, 0f, (float)Math.Sin(z * half), (float)Math.Cos(z * half));
             return qy * qx * qz;
-        }
-
-        // The angles Euler would take to give this rotation, each in [0, 360).
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // rotation matrix entries of R = Ry * Rx * Rz
-                double m12 = 2.0 * (y * z - w * x);
-                double ax, ay, az;
-                if (Math.Abs(m12) < 0.999999)
-                {
-                    ax = Math.Asin(-m12);
-                    ay = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-                    az = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
-                }
-                else
-                {
-                    // gimbal lock: x is +-90 degrees, put all the remaining turn into y
-                    ax = m12 < 0 ? Math.PI / 2 : -Math.PI / 2;
-                    ay = Math.Atan2(-2.0 * (x * z - w * y), 1.0 - 2.0 * (y * y + z * z));
-                    az = 0.0;
-                }
-                return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
-            }
-        }
-
-        static float Degrees(double radians)
-        {
-            float d = (float)(radians * 180.0 / Math.PI % 360.0);
-            if (d < 0f) d += 360f;
-            return d >= 360f || d == 0f ? 0f : d;   // no -0 or 360
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -47,27 +47,29 @@ public class JobTests : GameTest
         PlayerPrefs.SetInt("lastLevelSelected", 1);
         PlayerPrefs.SetInt("LC_1", 2);
         PlayerPrefs.SetInt("Time_1", 30);
-        string[] s = Screens(Run("wait 1\nscreen\nclick Right\nwait 0.1\nscreen\nwait 1\nscreen\nclick Right\nwait 1\nscreen\ndrag -2 0 2 0\nwait 1\nscreen"));
+        string[] s = Screens(Run("wait 1\nscreen\nclick Right\nwait 0.5\nscreen\nclick Right\nwait 1\nscreen\ndrag -2 0 2 0\nwait 1\nscreen"));
 
         Assert.Contains("Text StateName: Meadow Vale", s[0]);
         Assert.Contains("Image Medal2: silver", s[0]);
         Assert.Contains("Text BestTime: Best Time: 0:30", s[0]);
         Assert.Contains("Text StateName: Brickport", s[1]);
         Assert.Contains("Image Lock: lock", s[1]);
-        Assert.DoesNotContain("Image Lock", s[2]);
+
+        // on again during its unlock, to a locked card that keeps its padlock
+        Assert.Contains("Text StateName: Shell Beach", s[2]);
+        Assert.Contains("Image Lock: lock", s[2]);
+        Assert.Contains("Text Description: ???", s[2]);
+        Assert.Contains("Text MedalsNeeded: x3", s[2]);
+        Assert.Contains("Text FundsNeeded: x300", s[2]);
+        Assert.Contains("Text DistrictSize: X 4", s[2]);
+        Assert.DoesNotContain("Button Play\n", s[2]);
+
+        Assert.Contains("Text StateName: Brickport", s[3]);
+        Assert.Contains("Button Play", s[3]);
+        Assert.DoesNotContain("Image Lock", s[3]);
         Assert.Equal(2, PlayerPrefs.GetInt("lastUnlockedLevel"));
-        Assert.Contains("Text LevelNumber: #3/50", s[2]);
-        Assert.Contains("Text DistrictValue: District Value: $150", s[2]);
-
-        Assert.Contains("Text StateName: Shell Beach", s[3]);
-        Assert.Contains("Text Description: ???", s[3]);
-        Assert.Contains("Text MedalsNeeded: x3", s[3]);
-        Assert.Contains("Text FundsNeeded: x300", s[3]);
-        Assert.Contains("Text DistrictSize: X 4", s[3]);
-        Assert.DoesNotContain("Button Play\n", s[3]);
-
-        Assert.Contains("Text StateName: Brickport", s[4]);
-        Assert.Contains("Button Play", s[4]);
+        Assert.Contains("Text LevelNumber: #3/50", s[3]);
+        Assert.Contains("Text DistrictValue: District Value: $150", s[3]);
     }
 
     [Fact]
@@ -167,9 +169,9 @@ public class JobTests : GameTest
     public void Job06_DoubleFundsReplayAndBackToMain()
     {
         PlayLevelOne();
-        CallAndWin();
+        Assert.Contains("No active object DoubleFunds", Type("click CallElection\nwait 1\nclick Ok\nclick Ok\nwait 1.5\nclick DoubleFunds\nwait 8"));
         Advertisement.nextResult = ShowResult.Skipped;
-        Type("click DoubleFunds\nwait 1");
+        Type("click DoubleFunds\nwait 2");
         Assert.Contains("funds stay as they are", PopupLine());
         Assert.Equal(250, PlayerPrefs.GetInt("EXP"));
 
@@ -201,13 +203,13 @@ public class JobTests : GameTest
         string asked = LastScreen(Type("click Hint\nwait 1\nscreen"));
         Assert.Contains("Image Spy: spy", asked);
         Assert.Contains("Button WatchAd", asked);
-        string shown = Type("click WatchAd\nclick WatchAd\nwait 1");
+        string shown = Type("click WatchAd\nclick WatchAd\nwait 2");
         Assert.Contains("Ad shown", shown);
         HashSet<LineSegment> hinted = Hinted();
         Assert.True(hinted.SetEquals(Border(districts[0])));
 
         Advertisement.nextResult = ShowResult.Skipped;
-        Type("click Hint\nwait 1\nclick WatchAd\nclick WatchAd\nwait 1");
+        Type("click Hint\nwait 1\nclick WatchAd\nclick WatchAd\nwait 2");
         Assert.Contains("skipped the ad", PopupLine());
         Assert.True(Hinted().SetEquals(hinted));
     }
@@ -254,7 +256,7 @@ public class JobTests : GameTest
 
         Type("drag -1 -1.5 -1 0.5\nwait 0.5");
         Assert.Null(Object.FindObjectOfType<TutorialHand>());
-        string pick = LastScreen(Type("drag 0 -1.5 0 0.5\nclick CallElection\nwait 1\nscreen"));
+        string pick = LastScreen(Type("drag 0 -1.5 0 0.5\nclick CallElection\nwait 1\nclick CallElection\nscreen"));
         Assert.Contains("Button PickRed", pick);
         Assert.Contains("Button PickBlue", pick);
 
@@ -314,17 +316,27 @@ public class JobTests : GameTest
     public void Job12_TheHeadTalksForTheTeam()
     {
         Progress(1, 1, 50);
-        Run("wait 1\nclick Head");
-        MainMenuHead head = Object.FindObjectOfType<MainMenuHead>();
+        Run("wait 1");
+        MainMenuHead head = Tapped();
         Assert.Contains(head.text.text, head.possibleRedTexts);
         Assert.Contains(HeardOverHalfASecond(), c => c.StartsWith("redVoice"));
 
         PlayerPrefs.SetInt("SwitchedToBlue", 1);
-        string blue = LastScreen(Run("wait 1\nclick Head\nscreen"));
-        head = Object.FindObjectOfType<MainMenuHead>();
+        Run("wait 1");
+        head = Tapped();
+        string blue = LastScreen(Type("screen"));
         Assert.Contains(head.text.text, head.possibleBlueTexts);
         Assert.Contains("Image BlueFace: blueManager", blue);
         Assert.Contains(HeardOverHalfASecond(), c => c.StartsWith("blueVoice"));
+    }
+
+    // The head with its line cleared, then tapped: the line it shows comes from the tap.
+    MainMenuHead Tapped()
+    {
+        MainMenuHead head = Object.FindObjectOfType<MainMenuHead>();
+        head.text.text = "";
+        Type("click Head");
+        return head;
     }
 
     HashSet<string> HeardOverHalfASecond()
@@ -344,16 +356,16 @@ public class JobTests : GameTest
         Progress(1, 1, 50);
         string chosen = LastScreen(Run("wait 1\nclick Options\nwait 0.5\nclick SizeMore\nclick CountMore\nclick TotalMore\nclick SparseMore\nscreen\nclick PlayCustom"));
         Assert.Contains("Text SizeValue: District size 4", chosen);
-        Assert.Contains("Text CountValue: 4 districts", chosen);
+        Assert.Contains("Text CountValue: 5 districts", chosen);
         Assert.Contains("Text TotalValue: Win every district", chosen);
         Assert.Contains("Text SparseValue: Some big houses", chosen);
         WaitForLevel();
         RandomGrid grid = RandomGrid.instance;
         Assert.Equal(4, grid.electorateSize);
-        Assert.Equal(4, grid.electorateCount);
+        Assert.Equal(5, grid.electorateCount);
         Assert.True(grid.totalMode);
         Assert.Equal(0.15f, grid.chanceOfDouble);
-        Assert.Equal(16, Object.FindObjectsOfType<Voter>().Sum(v => v.myValue));
+        Assert.Equal(20, Object.FindObjectsOfType<Voter>().Sum(v => v.myValue));
         Assert.Contains("Text DistrictSize: x4", LastScreen(Type("screen")));
     }
 
@@ -365,6 +377,7 @@ public class JobTests : GameTest
         WaitForLevel();
         Assert.Contains("Image ColourBlindBox: ticked", LastScreen(Type("click Menu\nwait 1\nclick ColourBlind\nscreen")));
         Assert.Equal(1, PlayerPrefs.GetInt("CBMode"));
+        Assert.Equal(MenuBox.instance.tickedTextCol, MenuBox.instance.cBlindText.color);
         AssertTinted();
 
         Run("wait 1\nclick Play");
@@ -416,7 +429,7 @@ public class JobTests : GameTest
         string maps = LastScreen(Run("wait 1\nscreen\nclick Right\nwait 1", "MainMenu"));
         Assert.Equal(3, Object.FindObjectsOfType<MenuLevelIcon>().Length);
         Assert.Equal(new[] { 0f, 8f, 16f }, Object.FindObjectsOfType<MenuLevelIcon>().Select(m => m.transform.position.x).OrderBy(x => x));
-        Assert.Contains("o", maps);
+        Assert.Contains("   0.0      o   o   o\n", maps);
         Assert.Equal(8.0, Camera.main.transform.position.x, 3);
 
         Type("click Left\nwait 1\nclick Select\nwait 3");

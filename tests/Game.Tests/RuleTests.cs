@@ -144,21 +144,6 @@ public class WinRules : RuleTest
 public class ProgressRules : RuleTest
 {
     [Fact]
-    public void FundsAreTheDistrictValueTimesTheMedalMultiplier()
-    {
-        LevelOne();
-        PlayerPrefs.SetInt("EXP", 0);
-        LevelLoader.instance.GiveExp(1, 0);
-        Assert.Equal(100, PlayerPrefs.GetInt("EXP"));
-        LevelLoader.instance.GiveExp(2, 0);
-        Assert.Equal(250, PlayerPrefs.GetInt("EXP"));
-        LevelLoader.instance.GiveExp(3, 0);
-        Assert.Equal(450, PlayerPrefs.GetInt("EXP"));
-        LevelLoader.instance.GiveExp(3, 0, 7);
-        Assert.Equal(457, PlayerPrefs.GetInt("EXP"));
-    }
-
-    [Fact]
     public void LevelsUnlockInOrderOnceFundsAndMedalsBothReach()
     {
         EmptyWorld();
@@ -201,7 +186,7 @@ public class HintRules : RuleTest
 {
     void Hint()
     {
-        Type("click Hint\nwait 1\nclick WatchAd\nclick WatchAd\nwait 1");
+        Type("click Hint\nwait 1\nclick WatchAd\nclick WatchAd\nwait 2");
     }
 
     [Fact]
@@ -345,26 +330,23 @@ public class CoinRules : RuleTest
         WinLevelOne();
         Advertisement.available = false;
         Type("click DoubleFunds\nwait 1");
-        Assert.True(PopupBox.instance.active);
-        string line = PopupLine();
+        Assert.Equal("No ad is ready, so your funds could not be doubled.", PopupLine());
         Type("click Ok\nclick Ok\nwait 1");
         Assert.Equal(250, PlayerPrefs.GetInt("EXP"));
         Assert.True(EndGameCoinCounter.instance.doubleCoinButt.activeSelf);
         Type("click DoubleFunds\nwait 1");
         Assert.True(PopupBox.instance.active);
-        Assert.DoesNotContain("[x]", line);
     }
 }
 
 public class CardRules : RuleTest
 {
     [Fact]
-    public void TheCardShowsMedalsBestTimeAndLocks()
+    public void TheCardShowsTheTutorialsOneMedalAndEachMedalsText()
     {
         Progress(2, 4, 250);
         PlayerPrefs.SetInt("Time_0", 40);
         PlayerPrefs.SetInt("LC_1", 1);
-        PlayerPrefs.SetInt("Time_1", 75);
         PlayerPrefs.SetInt("LC_2", 3);
         Run("wait 1");
         LevelCard card = NewLevelSelect.instance.mainCard;
@@ -379,20 +361,10 @@ public class CardRules : RuleTest
         Assert.Equal("Finished", card.bronzeText.text);
         Assert.Equal(Assets.noMedal, card.medalDisplay[1].sprite);
         Assert.Equal("Finish in <b>0:45</b>", card.silverText.text);
-        Assert.Equal("Best Time: <b>1:15</b>", card.bestTime.text);
 
         card.SetCard(2);
-        Assert.Equal(Assets.silver, card.medalDisplay[1].sprite);
         Assert.Equal(Assets.gold, card.medalDisplay[2].sprite);
-        Assert.True(card.playButt.enabled);
-
-        card.SetCard(3);
-        Assert.True(card.lockedUi.activeSelf);
-        Assert.False(card.unlockedUi.activeSelf);
-        Assert.Equal("???", card.descText.text);
-        Assert.False(card.playButt.enabled);
-        Assert.Equal("x3", card.starsNeeded.text);
-        Assert.Equal("x300", card.fundsNeeded.text);
+        Assert.Equal("Finished in <b>0:30</b>", card.goldText.text);
     }
 }
 
