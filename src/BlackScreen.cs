@@ -1,7 +1,7 @@
 /*
- * Dims the screen with a semi-transparent overlay Image. Fade(true) activates the object and
- * raises alpha from its current value toward 0.5. Fade(false) lowers alpha to zero and then
- * deactivates the object; Awake starts it hidden.
+ * Dims the screen with a semi-transparent overlay Image. Fade(true) activates the object, stops a
+ * fade-out still running and raises alpha from its current value toward 0.5. Fade(false) lowers
+ * alpha to zero and then deactivates the object; Awake starts it hidden.
  */
 using UnityEngine;
 using System.Collections;
@@ -32,6 +32,7 @@ public class BlackScreen : MonoBehaviour
         if (fadeIn)
         {
            gameObject.SetActive(true);
+           StopCoroutine("FadeOut");
            StartCoroutine("FadeIn");
         }
         else if(gameObject.activeInHierarchy)

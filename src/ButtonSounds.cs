@@ -7,12 +7,12 @@ public class ButtonSounds : MonoBehaviour {
 
 	public void OnDown()
     {
-        SFXInstancer.instance.PlayButtonUp();
+        SFXInstancer.instance.PlayButtonDown();
     }
 
     public void OnUp()
     {
-        SFXInstancer.instance.PlayButtonDown();
+        SFXInstancer.instance.PlayButtonUp();
     }
 
 }

@@ -52,7 +52,6 @@ public class HintSystem : MonoBehaviour {
 
     IEnumerator HintCoroutine(bool ok, List<Voter[]> activeEls)
     {
-        AnalyticsManager.instance.SendEvent("Watched Ad", new Dictionary<string, object> { { "ad type", "hint" } });
         GameController.instance.uiActive = false;
         if (!ok)
         {
@@ -82,6 +81,7 @@ public class HintSystem : MonoBehaviour {
         if (Advertisement.IsReady())
         {
             PlayerPrefs.SetInt("LastAd", 0);
+            AnalyticsManager.instance.SendEvent("Watched Ad", new Dictionary<string, object> { { "ad type", "hint" } });
             Advertisement.Show(options);
             PlayerPrefs.SetInt("FreeAds", 0);
         }

@@ -113,7 +113,7 @@ public class LineSegment : MonoBehaviour {
             {
                 if (drawDir >= 0)
                 {
-                    fenceSprites[i].AnimateFence(timeBetweenPosts * i, 1);
+                    fenceSprites[i].AnimateFence(timeBetweenPosts * i, 1, ActivateCompeltedFence);
                 }
                 else
                 {

@@ -17,8 +17,8 @@ public class MenuLevelIcon : MonoBehaviour {
         gridHeight = map.height;
 
         Vector3 nextPos = transform.position;
-        nextPos.x -= gridWidth/2;
-        nextPos.y -= gridHeight/2;
+        nextPos.x -= gridWidth/2 * cellSize;
+        nextPos.y -= gridHeight/2 * cellSize;
 
         for (int x = 0; x < gridWidth; x++) {
             for (int y = 0; y < gridHeight; y++) {

@@ -60,11 +60,11 @@ public class MusicManager : MonoBehaviour
 
     public void ChangeTrack(AudioMixerSnapshot ams){
         currentSnapshot = ams;
+        PlayNewTrack();
         if(muted){
             return;
         }
 
-        PlayNewTrack();
         ams.TransitionTo(transitionTime);
     }
 

@@ -54,7 +54,7 @@ public class NewLevelSelect : MonoBehaviour {
     void Update() {
         if (buttonHeldDown != 0) {
             heldDownClock += Time.deltaTime;
-            if (resetDir) {
+            if (resetDir && heldDownClock > heldDownTime) {
                 resetDir = false;
                 normalNonHeldDownClick = false;
                 ChangeLevel(buttonHeldDown);

@@ -106,12 +106,12 @@ public class PopupBox : MonoBehaviour {
 
 	IEnumerator DismissAfterTime(float t) {
 		yield return new WaitForSeconds (t);
+		speaking = false;
 		DismissPopup (true);
 	}
 
 	public void DismissPopup(bool ok) {
 		if (ok && speaking) {
-			StopAllCoroutines ();
 			text.text = textLines [upToTextLine];
 			speaking = false;
 			return;
@@ -159,7 +159,7 @@ public class PopupBox : MonoBehaviour {
 
 	void Update() {
 		if (active) {
-			if(Input.GetKey(KeyCode.Escape)) {
+			if(Input.GetKeyDown(KeyCode.Escape)) {
 				DismissPopup (false);
 			}
 		}
@@ -178,7 +178,7 @@ public class PopupBox : MonoBehaviour {
 
 		int hitBracket = 0;
 
-		while (upToLetter < c.Length && hitBracket==0) {
+		while (upToLetter < c.Length && hitBracket==0 && speaking) {
 			fillClock += Time.deltaTime;
 			if (fillClock > fillSpeed) {
 				string s = string.Empty;

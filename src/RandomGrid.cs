@@ -203,7 +203,7 @@ public class RandomGrid : MonoBehaviour
                                 }
                                 clumploops++;
                                 int r2 = Random.Range(0, allVoters.Count);
-                                if(GetSquareDist(allVoters[r2],centrePoint,allVoters) < GetSquareDist(allVoters[r], centrePoint, allVoters))
+                                if(GetSquareDist(allVoters[r2],totalCentre,allVoters) < GetSquareDist(allVoters[r], totalCentre, allVoters))
                                 {
                                     r = r2;
                                 }
@@ -541,7 +541,10 @@ public class RandomGrid : MonoBehaviour
         for (int i = 0; i < elecsToColour.Count; i++)
         {
             int votesOfColour = 0;
-            while (votesOfColour != Mathf.CeilToInt(electorateSize / 2f))
+            // values that cannot make exactly half (a triple in a district of three) keep a larger
+            // majority once a hundred removals have not found it
+            int removals = 0;
+            while (votesOfColour < Mathf.CeilToInt(electorateSize / 2f) || (votesOfColour > Mathf.CeilToInt(electorateSize / 2f) && removals < 100))
             {
                 int r = Random.Range(0, allElecs[elecsToColour[i]].Length);
                 Voter v = voters[allElecs[elecsToColour[i]][r].x, allElecs[elecsToColour[i]][r].y];
@@ -550,8 +553,9 @@ public class RandomGrid : MonoBehaviour
                     votersToColour.Add(v);
                     votesOfColour += v.myValue;
                 }
-                if (votesOfColour > Mathf.CeilToInt(electorateSize / 2f))
+                if (votesOfColour > Mathf.CeilToInt(electorateSize / 2f) && removals < 100)
                 {
+                    removals++;
                     r = Random.Range(0, allElecs[elecsToColour[i]].Length);
                     v = voters[allElecs[elecsToColour[i]][r].x, allElecs[elecsToColour[i]][r].y];
                     if (votersToColour.Contains(v))
@@ -1196,7 +1200,7 @@ public class RandomGrid : MonoBehaviour
     {
         float xDif = ax - b.x;
         float yDif = ay - b.y;
-        return Mathf.Abs(xDif + yDif);
+        return Mathf.Abs(xDif) + Mathf.Abs(yDif);
     }
     List<LineSegment> needsAHint = new List<LineSegment>();
     List<LineSegment> needsReverseHint = new List<LineSegment>();

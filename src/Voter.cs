@@ -210,11 +210,12 @@ public class Voter : MonoBehaviour
                     bool acceptableOption = true;
 
                     //check if were already dependant to a new voter since we took the previous dependant out of the set-up, then we dont need a new sibling
-                    if (iAmDependentTo == myElectorate.voters[i])
+                    //a voter that is leaving the set up is no sibling either
+                    if (iAmDependentTo == myElectorate.voters[i] || !myElectorate.voters[i].inElectorate)
                         acceptableOption = false;
 
                     if (acceptableOption)
-                        acceptableOption = CheckDependencies(this);
+                        acceptableOption = CheckDependencies(myElectorate.voters[i]);
 
 
                     //okay, this is a good voter to be dependant to
@@ -236,6 +237,8 @@ public class Voter : MonoBehaviour
 
 
 
+        //we are leaving the set up, so none of our downline may take us as its new sibling
+        inElectorate = false;
         //!sibling in set up - theres a chance that we are not in the electorate any more - was not dependant to a voter that is still in the set up - so we should clear dependency and go for downline clear
         if (iAmDependentTo != null)
         {

@@ -196,7 +196,8 @@ public class VoterSpriteController : MonoBehaviour
     //wave call back from another voter how waves towards it, stopping an infinite chain
     void InvokedWaveBack()
     {
-        preWaveMood = myMood;
+        if (!waving)
+            preWaveMood = myMood;
 
         waving = true;
         if (invokedWaveDir == 1)

@@ -219,9 +219,8 @@ public static class LevelSelectScene
             new[] { new[] { 3f }, new[] { 5f } });
         cls.totalMode = Selector("Total", parent, 0, new[] { "Win most districts", "Win every district" },
             new[] { new[] { 0f }, new[] { 1f } });
-        // no triples here: a district of size 3 or 4 holding one cannot be given an exact majority
         cls.sparseness = Selector("Sparse", parent, 0, new[] { "Plain houses", "Some big houses", "Big houses and gaps" },
-            new[] { new[] { 0f, 0f, 0f }, new[] { 0.15f, 0f, 0f }, new[] { 0.25f, 0f, 0.15f } });
+            new[] { new[] { 0f, 0f, 0f }, new[] { 0.15f, 0f, 0f }, new[] { 0.25f, 0.1f, 0.15f } });
         cls.extraReds = Selector("Reds", parent, 0, new[] { "No extra red", "A few extra red", "More extra red" },
             new[] { new[] { 0f }, new[] { 0.05f }, new[] { 0.12f } });
         cls.gridSize = Selector("Grid", parent, 0, new[] { "Square board" },

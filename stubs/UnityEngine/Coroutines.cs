@@ -22,6 +22,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
+        internal string m_Name;           // the method name it was started by, if any
         internal bool m_Done;
         internal int m_YieldFrame;        // frame of the last yield: resumes in a later frame
         internal float m_ResumeAt;        // WaitForSeconds: time to resume at
@@ -90,9 +91,15 @@ namespace UnityEngine
 
         internal static void StopAll(MonoBehaviour owner)
         {
+            StopNamed(owner, null);
+        }
+
+        // Stops the owner's coroutines started under that name (null: all of them).
+        internal static void StopNamed(MonoBehaviour owner, string name)
+        {
             foreach (Coroutine co in Engine.s_Coroutines)
             {
-                if (ReferenceEquals(co.m_Owner, owner)) co.m_Done = true;
+                if (ReferenceEquals(co.m_Owner, owner) && (name == null || co.m_Name == name)) co.m_Done = true;
             }
         }
     }

@@ -21,7 +21,15 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
+            Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, null));
+            if (co != null) co.m_Name = methodName;
+            return co;
+        }
+
+        // Stops this behaviour's coroutines that were started under that name.
+        public void StopCoroutine(string methodName)
+        {
+            Coroutines.StopNamed(this, methodName);
         }
 
         public void StopAllCoroutines()

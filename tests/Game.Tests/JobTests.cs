@@ -135,6 +135,7 @@ public class JobTests : GameTest
         Assert.Contains("Text PlayerScore: 2/3", formed);
         Assert.Contains("Text EnemyScore: 1/3", formed);
         Assert.Contains("Button CallElection", formed);
+        Assert.All(Object.FindObjectsOfType<LineSegment>().Where(l => l.active), l => Assert.True(l.completedVerSprite.activeSelf));
         Assert.True(LevelTimer.instance.stopped);
         Assert.All(Designed(), d => Assert.All(d, v => Assert.Equal(Winner(d), v.myElectorateParty)));
     }
@@ -174,9 +175,10 @@ public class JobTests : GameTest
         Type("click DoubleFunds\nwait 2");
         Assert.Contains("funds stay as they are", PopupLine());
         Assert.Equal(250, PlayerPrefs.GetInt("EXP"));
+        Assert.Contains("Image BlackScreen: dim", LastScreen(Type("click Ok\nclick Ok\nwait 1\nscreen")));
 
         Advertisement.nextResult = ShowResult.Finished;
-        string doubled = LastScreen(Type("click Ok\nclick Ok\nwait 1\nclick DoubleFunds\nwait 8\nscreen"));
+        string doubled = LastScreen(Type("click DoubleFunds\nwait 8\nscreen"));
         Assert.Equal(450, PlayerPrefs.GetInt("EXP"));
         Assert.Contains("Text FundsEarned: Funds Earned: $ 400", doubled);
         Assert.DoesNotContain("Button DoubleFunds", doubled);
@@ -354,17 +356,17 @@ public class JobTests : GameTest
     public void Job13_CustomLevelPlaysTheChosenValues()
     {
         Progress(1, 1, 50);
-        string chosen = LastScreen(Run("wait 1\nclick Options\nwait 0.5\nclick SizeMore\nclick CountMore\nclick TotalMore\nclick SparseMore\nscreen\nclick PlayCustom"));
+        string chosen = LastScreen(Run("wait 1\nclick Options\nwait 0.5\nclick SizeMore\nclick CountMore\nclick TotalMore\nclick SparseMore\nclick SparseMore\nscreen\nclick PlayCustom"));
         Assert.Contains("Text SizeValue: District size 4", chosen);
         Assert.Contains("Text CountValue: 5 districts", chosen);
         Assert.Contains("Text TotalValue: Win every district", chosen);
-        Assert.Contains("Text SparseValue: Some big houses", chosen);
+        Assert.Contains("Text SparseValue: Big houses and gaps", chosen);
         WaitForLevel();
         RandomGrid grid = RandomGrid.instance;
         Assert.Equal(4, grid.electorateSize);
         Assert.Equal(5, grid.electorateCount);
         Assert.True(grid.totalMode);
-        Assert.Equal(0.15f, grid.chanceOfDouble);
+        Assert.Equal(0.1f, grid.chanceOfTriple);
         Assert.Equal(20, Object.FindObjectsOfType<Voter>().Sum(v => v.myValue));
         Assert.Contains("Text DistrictSize: x4", LastScreen(Type("screen")));
     }

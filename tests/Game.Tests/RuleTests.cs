@@ -446,3 +446,46 @@ public class BorderRules : RuleTest
         Assert.Equal(loop, (Vector3[])Field(lines.myLine, "m_Positions"));
     }
 }
+
+public class GridRules : RuleTest
+{
+    static Voter At(Grid.Electorate e, int x, int y, Voter dependentTo)
+    {
+        Voter v = new GameObject("Voter").AddComponent<Voter>();
+        v.gameObject.AddComponent<MeshRenderer>();
+        v.xGridPos = x;
+        v.yGridPos = y;
+        v.myElectorate = e;
+        v.inElectorate = true;
+        e.voters.Add(v);
+        if (dependentTo != null)
+        {
+            dependentTo.dependenceyInSetUp.Add(v);
+            v.iAmDependentTo = dependentTo;
+        }
+        return v;
+    }
+
+    [Fact]
+    public void AVoterTakenByAnotherElectorateTakesTheVotersCutOffWithIt()
+    {
+        EmptyWorld();
+        Grid.Electorate e = new Grid.Electorate { voters = new List<Voter>() };
+        Voter root = At(e, 0, 0, null);
+        Voter taken = At(e, 1, 0, root);
+        Voter next = At(e, 2, 0, taken);
+        Voter last = At(e, 2, 1, next);    // beside next alone: cut off from the root with it
+        taken.SetupClearDependencies(true);
+        Assert.Equal(new[] { root }, e.voters);
+        Assert.Empty(last.dependenceyInSetUp);
+
+        // a taken root keeps its first voter; a voter beside no one else but the root goes with it
+        e = new Grid.Electorate { voters = new List<Voter>() };
+        root = At(e, 1, 1, null);
+        Voter first = At(e, 1, 0, root);
+        Voter side = At(e, 0, 1, root);
+        root.SetupClearDependencies(true);
+        Assert.Equal(new[] { first }, e.voters);
+        Assert.Null(side.iAmDependentTo);
+    }
+}
