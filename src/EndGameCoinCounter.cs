@@ -62,7 +62,7 @@ public class EndGameCoinCounter : MonoBehaviour
     IEnumerator IncreaseCoins()
     {
         //setting up coins per update 
-        coinsPerUpdate = coinTarget / (100);
+        coinsPerUpdate = coinTarget / 100;
         if (coinsPerUpdate < 1)
         {
             coinsPerUpdate = 1;

@@ -125,8 +125,8 @@ public class Grid : MonoBehaviour {
 
 		// determines the various bits of paramaters to space out the voters in the line segments
 		// so stuff is centred
-		float halfWayX = ((float)(gridWidth-1)*spacer)/2.0f;
-		float halfWayY = ((float)(gridHeight-1)*spacer)/2.0f;
+		float halfWayX = ((gridWidth-1)*spacer)/2.0f;
+		float halfWayY = ((gridHeight-1)*spacer)/2.0f;
 		
 		// go through the pixels of the map
 		for (int i = 0; i < gridWidth; i++) {
@@ -135,11 +135,11 @@ public class Grid : MonoBehaviour {
 				if (map.GetPixel(i,j) != Color.black) {
 					numberOfVoters++;
 					// instatiate our voter
-					Voter temp = Instantiate(voterPrefab) as Voter;
+					Voter temp = Instantiate(voterPrefab);
 					temp.name = "x-" + i + ":y-" + j;
 					voters[i,j] = temp;
 					// instatiate the two lines marked out behind the voter
-					LineSegment tempLS = Instantiate(lsPrefab) as LineSegment;
+					LineSegment tempLS = Instantiate(lsPrefab);
 					tempLS.transform.parent = this.transform;
 					tempLS.transform.localPosition = new Vector3 (((i)*spacer)-halfWayX,((j)*spacer)-spacer/2.0f-halfWayY,0f);
 					tempLS.horizontalType = true;
@@ -147,7 +147,7 @@ public class Grid : MonoBehaviour {
 					horLs[i,j] = tempLS;
 					
 					// instatiate the other line just for this voter in processing.
-					tempLS = Instantiate(lsPrefab) as LineSegment;
+					tempLS = Instantiate(lsPrefab);
 					tempLS.transform.parent = this.transform;
 					tempLS.transform.localPosition = new Vector3 (((i)*spacer)-spacer/2.0f-halfWayX,((j)*spacer)-halfWayY,0f);
 					tempLS.transform.Rotate(0,0,90.0f);
@@ -178,7 +178,7 @@ public class Grid : MonoBehaviour {
 					// if the next voter is null, or its outside of the array, spawn on out to complete the square
 					if (i+1 == voters.GetLongLength(0) || voters[i+1,j] == null) {
 						// instatiate the two lines marked out behind the voter
-						LineSegment tempLS = Instantiate(lsPrefab) as LineSegment;
+						LineSegment tempLS = Instantiate(lsPrefab);
 						tempLS.transform.parent = this.transform;
 						tempLS.transform.localPosition = new Vector3 (((i+1)*spacer)-spacer/2.0f-halfWayX,(j*spacer)-halfWayY,0f);
 						tempLS.transform.Rotate(0,0,90.0f);
@@ -189,7 +189,7 @@ public class Grid : MonoBehaviour {
 					// same check as before but in the Y
 					if (j+1 == voters.GetLongLength(1) || voters[i,j+1] == null) {
 						// instatiate the two lines marked out behind the voter
-						LineSegment tempLS = Instantiate(lsPrefab) as LineSegment;
+						LineSegment tempLS = Instantiate(lsPrefab);
 						tempLS.transform.parent = this.transform;
 						tempLS.transform.localPosition = new Vector3 (((i)*spacer)-halfWayX,((j+1)*spacer)-spacer/2.0f-halfWayY,0f);
 						
@@ -465,7 +465,7 @@ public class Grid : MonoBehaviour {
 				}
 				// a peice of code that determines how many electorates will be controlled by blue, if its not in totalitatianMode then its half of them
 				int electoratesBlueCount = 0;
-				int electoratesBlueMax = Mathf.CeilToInt((float)electorates.Count/2.0f);
+				int electoratesBlueMax = Mathf.CeilToInt(electorates.Count/2.0f);
 				if (totalitatianMode) {
 					electoratesBlueMax = electorates.Count;
 				}
@@ -525,7 +525,7 @@ public class Grid : MonoBehaviour {
 
 						// find out how many voters we are converting in half this electorate
 						int electorateBlueVoterCount = 0;
-						int electorateBlueVoterMax = Mathf.CeilToInt((float)electorates[electoratesRedCount].voters.Count/2.0f);
+						int electorateBlueVoterMax = Mathf.CeilToInt(electorates[electoratesRedCount].voters.Count/2.0f);
 						// when testing the sizes, leave the voters as they are
 						if (!testingSizeComparison) {
 							// while not all the voters are blue, let voters in this electorate become blue
@@ -752,7 +752,7 @@ public class Grid : MonoBehaviour {
 	void DrawElectorateLines () {
 		// if the list of the linesegemtns to be drwan for show are not matching what we need, modify them
 		while (electorates.Count > setUpElecLines.Count) {
-			ElectorateLines temp = Instantiate(electorateLinesPrefab) as ElectorateLines;
+			ElectorateLines temp = Instantiate(electorateLinesPrefab);
 			setUpElecLines.Add(temp);
 		}
 		while (setUpElecLines.Count > electorates.Count) {

@@ -120,7 +120,7 @@ public class RandomGrid : MonoBehaviour
             {
                 yield return null;
             }
-            float squaresRatio = (float)maxWidth / (float)maxHeight;
+            float squaresRatio = (float)maxWidth / maxHeight;
             if (squaresRatio >= screenRatio)
             {
                 maxHeight++;
@@ -460,7 +460,7 @@ public class RandomGrid : MonoBehaviour
                             {
                                 yield return null;
                             }
-                            float squaresRatio = (float)maxWidth / (float)maxHeight;
+                            float squaresRatio = (float)maxWidth / maxHeight;
                             print("screen ration - " + screenRatio + " square ratio " + squaresRatio);
                             if (squaresRatio > screenRatio)
                             {

@@ -108,7 +108,7 @@ public class VoterSpriteController : MonoBehaviour
 
             if (myHat != null)
             {
-                Vector3 into = new Vector3(-0.30769232f, (-0.30769232f));
+                Vector3 into = new Vector3(-0.30769232f, -0.30769232f);
 
                 into.x += hatPos.x / 52;
                 into.y += hatPos.y / 52;
