@@ -138,7 +138,7 @@ public class MenuBox : MonoBehaviour {
         }
     }
 
-    public void ColourBlindMode() {
+    public void SwitchTeam() {
         TeamManager.instance.SwitchTeam();
     }
 

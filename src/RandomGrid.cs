@@ -61,8 +61,8 @@ public class RandomGrid : MonoBehaviour
     public Text elCountText;
     private bool heightAdded;
     List<Electorate> electorates;
-    int lastPlayerScore = 0;
-    int lastEnemyScore = 0;
+    int lastBlueScore = 0;
+    int lastRedScore = 0;
     bool wonForWrongTeamAlready = false;
 
     void Awake()
@@ -673,7 +673,7 @@ public class RandomGrid : MonoBehaviour
         Vector2 camCenter = new Vector2();
         Vector2 max = new Vector2();
         Vector2 min = new Vector2();
-        float electorateCount = 0;
+        float voterCount = 0;
         for (int x = 0; x < voters.GetLength(0); x++)
         {
             for (int y = 0; y < voters.GetLength(1); y++)
@@ -696,7 +696,7 @@ public class RandomGrid : MonoBehaviour
                     {
                         min.y = voters[x, y].transform.position.y;
                     }
-                    electorateCount += 1;
+                    voterCount += 1;
                     voters[x, y].SetGraphics();
                 }
             }
@@ -893,8 +893,8 @@ public class RandomGrid : MonoBehaviour
         }
         int numberOfBluesWon = 0;
         int numberOfRedsWon = 0;
-        List<List<Voter>> players = new List<List<Voter>>();
-        List<List<Voter>> players2 = new List<List<Voter>>();
+        List<List<Voter>> newBlueElectorates = new List<List<Voter>>();
+        List<List<Voter>> newRedElectorates = new List<List<Voter>>();
         for (int i = 0; i < electorates.Count; i++)
         {
             List<Voter> bp = new List<Voter>();
@@ -944,11 +944,11 @@ public class RandomGrid : MonoBehaviour
             }
             if (bp.Count > 0)
             {
-                players.Add(bp);
+                newBlueElectorates.Add(bp);
             }
             if (rp.Count > 0)
             {
-                players2.Add(rp);
+                newRedElectorates.Add(rp);
             }
         }
 
@@ -992,32 +992,32 @@ public class RandomGrid : MonoBehaviour
 
         bool redUp = false;
         bool blueUp = false;
-        if (numberOfRedsWon > lastEnemyScore || numberOfBluesWon > lastPlayerScore)
+        if (numberOfRedsWon > lastRedScore || numberOfBluesWon > lastBlueScore)
         {
             SFXInstancer.instance.CreateSound(regionFormed);
-            if(numberOfBluesWon > lastPlayerScore)
+            if(numberOfBluesWon > lastBlueScore)
             {
-                for (int i = 0; i < players.Count; i++)
+                for (int i = 0; i < newBlueElectorates.Count; i++)
                 {
                     ElectorateWonParticles p = Instantiate(blueParticles);
-                    p.PlaceParticles(FindMedianVoter(players[i]),blueParticlesTarget.position);
+                    p.PlaceParticles(FindMedianVoter(newBlueElectorates[i]),blueParticlesTarget.position);
                 }
                 blueUp = true;
             }
-            if (numberOfRedsWon > lastEnemyScore)
+            if (numberOfRedsWon > lastRedScore)
             {
-                for (int i = 0; i < players2.Count; i++)
+                for (int i = 0; i < newRedElectorates.Count; i++)
                 {
                     ElectorateWonParticles p = Instantiate(redParticles);
-                    p.PlaceParticles(FindMedianVoter(players2[i]), redParticlesTarget.position);
+                    p.PlaceParticles(FindMedianVoter(newRedElectorates[i]), redParticlesTarget.position);
                 }
                 redUp = true;
             }
         }
-        enemySIM.ChangeScore(numberOfBluesWon - lastPlayerScore);
-        playerSIM.ChangeScore(numberOfRedsWon - lastEnemyScore);
-        lastEnemyScore = numberOfRedsWon;
-        lastPlayerScore = numberOfBluesWon;
+        enemySIM.ChangeScore(numberOfBluesWon - lastBlueScore);
+        playerSIM.ChangeScore(numberOfRedsWon - lastRedScore);
+        lastRedScore = numberOfRedsWon;
+        lastBlueScore = numberOfBluesWon;
         UiController.instance.UpdateScore(numberOfBluesWon, numberOfRedsWon,redUp,blueUp);
         if (totalMode)
         {

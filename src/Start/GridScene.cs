@@ -357,7 +357,7 @@ public static class GridScene
             box.cBlindText.color = ColourBlindManager.instance.modeIsActive ? box.tickedTextCol : box.untickedTextCol;
         });
         box.cBlindText = SceneKit.MakeText("ColourBlindLabel", cb.transform, "Colour-blind mode");
-        SceneKit.MakeButton("SwitchTeam", t, box.ColourBlindMode);
+        SceneKit.MakeButton("SwitchTeam", t, box.SwitchTeam);
         SceneKit.MakeButton("MenuMain", t, box.BackToMain);
         SceneKit.MakeButton("Link", t, () => box.GoToUrl("https://example.org/districts"));
     }
